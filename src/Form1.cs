@@ -140,6 +140,7 @@ namespace DataAbort_StackReducer
                 if ((3 != ret.Length) && (2 != ret.Length))
                 {
                     MessageBox.Show("Invalid data abort string");
+                    return;
                 }
 
                 tBoxOutput.Text = "";
