@@ -152,7 +152,8 @@ namespace DataAbort_StackReducer
                 else
                 {
                     string strTmp = AnalysisCallStack(ret[2]);
-                    if (strTmp.Length <= 20)
+                    // 31 characters are the header alone: no CallStack address is in the map.
+                    if (strTmp.Length <= 31)
                     {
                         tBoxOutput.Text += AnalysisStack(ret[1]);
                     }
