@@ -195,13 +195,13 @@ namespace DataAbort_StackReducer.Tests
         [Fact]
         public void Clear_EmptiesInputOnly()
         {
-            Start(WriteMap("map.txt", MAP), "");
-            Analyse(LOG);
+            Start("", LOG);
+            Box("tBoxOutput").Text = STACK_LIST;
 
             Click("button4");
 
             Assert.Equal("", Box("tBoxInput").Text);
-            Assert.Equal(REGISTERS + STACK_LIST, Box("tBoxOutput").Text);
+            Assert.Equal(STACK_LIST, Box("tBoxOutput").Text);
         }
 
         [Fact]
