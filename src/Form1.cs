@@ -115,7 +115,14 @@ namespace DataAbort_StackReducer
                 // would return early and keep the old map's symbols.
                 analysisedMapFile = false;
                 m_arrFuncsInMap.Clear();
-                AnalysisMapFile(tBoxMapFile.Text);
+                try
+                {
+                    AnalysisMapFile(tBoxMapFile.Text);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.ToString());
+                }
             }
         }
 
@@ -182,6 +189,8 @@ namespace DataAbort_StackReducer
             {
                 return;
             }
+            // Each parse starts from no symbols, also after one that failed half-way.
+            m_arrFuncsInMap.Clear();
             StreamReader SR = new StreamReader(strMapFileName);
             String sLine = "";
             bool bFindLocalSymbols = false;

@@ -190,6 +190,18 @@ namespace DataAbort_StackReducer.Tests
 
             Assert.Equal(strMap2, ReadConfig("MapFileName"));
             Assert.Equal(REGISTERS.Replace("do_work", "handler") + STACK_LIST.Replace("do_work", "handler"), Analyse(LOG));
+
+            // A map that fails to parse shows the error, and the symbols read before it do not
+            // stay for the next map.
+            Box("tBoxMapFile").Text = WriteMap("bad.txt", "    Local Symbols\r\n" +
+                "    other 0x00008155 Thumb Code 4 other.o(.text)\r\n" +
+                "    main 0x0000815G Thumb Code 40 main.o(.text)\r\n");
+            Click("button2");
+            Assert.Single(m_lstMessages);
+            Assert.Contains("FormatException", m_lstMessages[0]);
+
+            Box("tBoxMapFile").Text = strMap2;
+            Assert.Equal(REGISTERS.Replace("do_work", "handler") + STACK_LIST.Replace("do_work", "handler"), Analyse(LOG));
         }
 
         [Fact]
