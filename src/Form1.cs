@@ -189,8 +189,10 @@ namespace DataAbort_StackReducer
             {
                 return;
             }
-            // Each parse starts from no symbols, also after one that failed half-way.
+            // Each parse starts from no symbols and no range, also after one that failed half-way.
             m_arrFuncsInMap.Clear();
+            m_CodeStartAddr = 0;
+            m_CodeEndAddr = 0;
             StreamReader SR = new StreamReader(strMapFileName);
             String sLine = "";
             bool bFindLocalSymbols = false;
