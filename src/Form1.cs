@@ -196,50 +196,55 @@ namespace DataAbort_StackReducer
             StreamReader SR = new StreamReader(strMapFileName);
             String sLine = "";
             bool bFindLocalSymbols = false;
-            while (null != (sLine = SR.ReadLine()))
+            try
             {
-                string strTmp = sLine.Trim();
-                if ("" == strTmp)
+                while (null != (sLine = SR.ReadLine()))
                 {
-                    continue;
-                }
+                    string strTmp = sLine.Trim();
+                    if ("" == strTmp)
+                    {
+                        continue;
+                    }
 
-                if (-1 != strTmp.IndexOf("Local Symbols"))
-                {
-                    bFindLocalSymbols = true;
-                }
+                    if (-1 != strTmp.IndexOf("Local Symbols"))
+                    {
+                        bFindLocalSymbols = true;
+                    }
 
-                // The closing separator switches the flag off before the parse step below, so the
-                // separator line is never parsed as a symbol.
-                if (-1 != strTmp.IndexOf("========="))
-                {
+                    // The closing separator switches the flag off before the parse step below, so the
+                    // separator line is never parsed as a symbol.
+                    if (-1 != strTmp.IndexOf("========="))
+                    {
+                        if (bFindLocalSymbols)
+                        {
+                            bFindLocalSymbols = false; //get the next =========
+                        }
+                    }
+                
                     if (bFindLocalSymbols)
                     {
-                        bFindLocalSymbols = false; //get the next =========
+                        // A symbol line must split into exactly three parts (name, hex address without
+                        // 0x, and the rest); any other line in the section is skipped.
+                        string[] ret = strTmp.Split(new string[] { " 0x", " ARM Code ", " Thumb Code " }, StringSplitOptions.RemoveEmptyEntries);
+
+                        if (3 != ret.Length)
+                            continue;
+
+                        StructFuncInMap structFuncInMap = new StructFuncInMap();
+
+                        strTmp = ret[1].Trim();
+                        structFuncInMap.iFuncAddr = int.Parse(strTmp, System.Globalization.NumberStyles.AllowHexSpecifier);
+                        structFuncInMap.strFuncName = ret[0].Trim();
+
+                        m_arrFuncsInMap.Add(structFuncInMap);
                     }
+
                 }
-                
-                if (bFindLocalSymbols)
-                {
-                    // A symbol line must split into exactly three parts (name, hex address without
-                    // 0x, and the rest); any other line in the section is skipped.
-                    string[] ret = strTmp.Split(new string[] { " 0x", " ARM Code ", " Thumb Code " }, StringSplitOptions.RemoveEmptyEntries);
-
-                    if (3 != ret.Length)
-                        continue;
-
-                    StructFuncInMap structFuncInMap = new StructFuncInMap();
-
-                    strTmp = ret[1].Trim();
-                    structFuncInMap.iFuncAddr = int.Parse(strTmp, System.Globalization.NumberStyles.AllowHexSpecifier);
-                    structFuncInMap.strFuncName = ret[0].Trim();
-
-                    m_arrFuncsInMap.Add(structFuncInMap);
-                }
-
             }
-
-            SR.Close();
+            finally
+            {
+                SR.Close();
+            }
 
             MyComparer comparer = new MyComparer();
             m_arrFuncsInMap.Sort(comparer);
