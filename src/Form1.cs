@@ -30,7 +30,7 @@ namespace DataAbort_StackReducer
                 StructFuncInMap obj1 = (StructFuncInMap)x;
                 StructFuncInMap obj2 = (StructFuncInMap)y;
 
-                return (obj1.iFuncAddr - obj2.iFuncAddr);
+                return obj1.iFuncAddr.CompareTo(obj2.iFuncAddr);
             }
         }
 
