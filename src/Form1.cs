@@ -272,6 +272,10 @@ namespace DataAbort_StackReducer
 
             //analysis R14
             int iBegin = strRegister.IndexOf("R14: ");
+            if (-1 == iBegin)
+            {
+                throw new Exception("Register中没有\"R14: \"，请检查log是否正确，多谢！");
+            }
             // Skips the two characters after the label and takes exactly eight hex digits, so the
             // value must follow the label without extra spacing.
             string strTmp = strRegister.Substring(iBegin + "R14: ".Length + 2, 8);
@@ -297,6 +301,10 @@ namespace DataAbort_StackReducer
             //analysis Fault instruction
             strRet += "Fault instruction:\r\n";
             iBegin = strRegister.IndexOf("Fault instruction: ");
+            if (-1 == iBegin)
+            {
+                throw new Exception("Register中没有\"Fault instruction: \"，请检查log是否正确，多谢！");
+            }
             strTmp = strRegister.Substring(iBegin + "Fault instruction: ".Length + 2, 8);
             int iTmp1 = 0;
             try
