@@ -189,7 +189,8 @@ namespace DataAbort_StackReducer.Tests
             Click("button2");
 
             Assert.Equal(strMap2, ReadConfig("MapFileName"));
-            Assert.Equal(REGISTERS.Replace("do_work", "handler") + STACK_LIST.Replace("do_work", "handler"), Analyse(LOG));
+            string strMap2Output = REGISTERS.Replace("do_work", "handler") + STACK_LIST.Replace("do_work", "handler");
+            Assert.Equal(strMap2Output, Analyse(LOG));
 
             // A map that fails to parse shows the error, and the symbols read before it do not
             // stay for the next map.
@@ -201,7 +202,7 @@ namespace DataAbort_StackReducer.Tests
             Assert.Contains("FormatException", m_lstMessages[0]);
 
             Box("tBoxMapFile").Text = strMap2;
-            Assert.Equal(REGISTERS.Replace("do_work", "handler") + STACK_LIST.Replace("do_work", "handler"), Analyse(LOG));
+            Assert.Equal(strMap2Output, Analyse(LOG));
         }
 
         [Fact]
