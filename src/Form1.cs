@@ -465,8 +465,7 @@ namespace DataAbort_StackReducer
                 cnt++;
                 if (iAddr == obj.iFuncAddr)
                 {
-                    StructFuncInMap objTmp = (StructFuncInMap)m_arrFuncsInMap[cnt - 1];
-                    strRet = objTmp.strFuncName;
+                    strRet = obj.strFuncName;
                     break;
                 }
 
