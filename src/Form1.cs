@@ -352,7 +352,7 @@ namespace DataAbort_StackReducer
                     continue;
                 }
 
-                foreach (string strTmp in ret1[1].Split(new char[] { (char)0x20 }))
+                foreach (string strTmp in ret1[1].Split(new char[] { ' ' }))
                 {
                     string strTmp1 = strTmp.Trim();
                     if ("" != strTmp1)
@@ -408,7 +408,7 @@ namespace DataAbort_StackReducer
                     continue;
                 }
 
-                foreach (string strTmp in ret1[1].Split(new char[] { (char)0x20 }))
+                foreach (string strTmp in ret1[1].Split(new char[] { ' ' }))
                 {
                     string strTmp1 = strTmp.Trim();
                     if ("" != strTmp1)
