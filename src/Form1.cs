@@ -329,7 +329,7 @@ namespace DataAbort_StackReducer
         /// words are dropped, a word that is not hex aborts the analysis, and addresses outside the
         /// map range are left out of the output.
         /// </summary>
-        private string AnalysisStack(string strCallStack)
+        private string AnalysisStack(string strStack)
         {
             string strRet = "\r\n";
             strRet += "CallStack list (Stack):\r\n";
@@ -337,7 +337,7 @@ namespace DataAbort_StackReducer
             Regex reg = new Regex(".+:( [0-9a-fA-F]+)+[ ]+");
 
             ArrayList arrAddrs = new ArrayList();
-            string[] ret = strCallStack.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] ret = strStack.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string lineTmp in ret)
             {
                 if (!reg.IsMatch(lineTmp))
